@@ -1,4 +1,3 @@
-using System.Diagnostics.CodeAnalysis;
 using MassTransit;
 
 namespace Galvinor.Account.Contracts.User;
